@@ -52,6 +52,7 @@ public class dontsc : MonoBehaviour {
 
 	public void noadaction (){
 		if (noad == 0) {
+			noad = 1;
 			PlayerPrefs.SetInt ("noad", 1);
 			PlayerPrefs.Save ();
 		}

@@ -126,6 +126,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void NoAdsStopsAdvertsInThisRunAndAfterTheNextLaunch () {
+		var shows = Advertisement.shows;
+		Play ("click dont noadaction");
+		Dont.deathcount = 6;
+		Play ("click GameMan StGame", "hit Player drop");
+		Assert.Equal (shows, Advertisement.shows);
+		Launch ();
+		Assert.Equal (1, Dont.noad);
+	}
+
+	[Fact]
 	public void APickupSpinsBreaksOnTheGroundAndShieldsThePlayer () {
 		var dropped = Drop (Spawner.kalkanobj);
 		Play ("hit kalkanup(Clone) Terrain");
