@@ -130,7 +130,7 @@ public class player : MonoBehaviour {
 		// is no longer picked up.
 		if (collision.gameObject.tag == "powerup" && collision.gameObject.name == "kalkanup(Clone)") {
 			Kalkan.SetActive (true);
-			Instantiate (kalkanpart, collision.gameObject.transform);
+			Instantiate (kalkanpart, collision.gameObject.transform.position, collision.gameObject.transform.rotation);
 			Destroy(collision.gameObject);
 			GetComponent<AudioSource> ().PlayOneShot (kalkanses,1f);
 		}

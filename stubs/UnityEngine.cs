@@ -38,12 +38,6 @@ namespace UnityEngine {
 			return o;
 		}
 
-		public static GameObject Instantiate (GameObject original, Transform parent) {
-			var o = Instantiate (original, original.transform.position, original.transform.rotation);
-			o.transform.parent = parent;
-			return o;
-		}
-
 		public static Object[] FindObjectsOfType (Type type) =>
 			Engine.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.parts).Where (type.IsInstanceOfType).ToArray ();
 	}

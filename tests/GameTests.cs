@@ -148,6 +148,7 @@ public class GameTests {
 		Assert.NotNull (Find ("Kalkan"));
 		Assert.Contains ("plays kalkanses", log.ToString ());
 		Assert.Null (Find ("kalkanup(Clone)"));
+		Assert.NotNull (Find ("kalkanpart(Clone)"));
 	}
 
 	[Fact]
