@@ -33,8 +33,8 @@ public class CameraShake : MonoBehaviour {
 			Vector3 camPos = mainCam.transform.position;
 
 			// Random.value is in [0,1], so for amt 0.2 the offset lies in [-0.2, 0.2].
-			float offsetX = Random.value * shakeAmount * 2 - shakeAmount;
-			camPos.z += offsetX;
+			float offsetZ = Random.value * shakeAmount * 2 - shakeAmount;
+			camPos.z += offsetZ;
 
 			mainCam.transform.position = camPos;
 		}
